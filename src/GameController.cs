@@ -72,7 +72,8 @@ public class GameController : MonoBehaviour {
 	public void gameOver ()
 	{
 		if (iswin) {
-			PlayerPrefs.SetString ("passtime" + passcount, nowtime_num + string.Empty);
+			if (bestTime_num == string.Empty || nowtime_num < int.Parse (bestTime_num))
+				PlayerPrefs.SetString ("passtime" + passcount, nowtime_num + string.Empty);
 
 			// The highest cleared level only rises. A missing key reads as 0.
 			if (passcount > PlayerPrefs.GetInt ("maxpass")) {
