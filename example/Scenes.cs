@@ -44,7 +44,10 @@ public static class Scenes
 	/// <summary>Level n: its move mode is n - 1, so levels 2 to 4 are mirrored.</summary>
 	static void Level (int n)
 	{
-		Make ("Main Camera", "MainCamera").AddComponent<AudioSource> ();
+		GameObject camera = Make ("Main Camera", "MainCamera");
+		camera.AddComponent<Camera> ();
+		camera.AddComponent<AudioSource> ();
+		camera.transform.position = new Vector3 (0, 0, -10);
 		Make ("wait", "wait").AddComponent<Image> ().enabled = false;
 		GameObject controller = Make ("GameController");
 		GameController gamecol = controller.AddComponent<GameController> ();

@@ -11,9 +11,9 @@ using UnityEngine;
 		}
 		void Update ()
 		{
-		targetDir = Input.mousePosition - transform.position;
-		// Vector3.Angle returns 0 to 180 degrees with no sign, so the turn is always
-		// counterclockwise from the start.
-		transform.rotation = Quaternion.Euler (0, 0, Vector3.Angle (targetDir, right));
+		targetDir = Camera.main.ScreenToWorldPoint (Input.mousePosition) - transform.position;
+		targetDir.z = 0;
+		// Signed, so a pointer below the start direction turns the object clockwise.
+		transform.rotation = Quaternion.Euler (0, 0, Vector3.SignedAngle (right, targetDir, Vector3.forward));
 		}
 }

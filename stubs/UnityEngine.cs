@@ -78,7 +78,16 @@ namespace UnityEngine
 		internal bool started;
 		public void StartCoroutine (IEnumerator routine) { Host.Resume (routine); }
 	}
-	public class Camera : Behaviour { }
+	/// <summary>An orthographic camera six world units high (0.01 a pixel, as PlayMove drags) that fills the screen.</summary>
+	public class Camera : Behaviour
+	{
+		public static Camera main { get { return GameObject.FindGameObjectWithTag ("MainCamera")?.GetComponent<Camera> (); } }
+		public Vector3 ScreenToWorldPoint (Vector3 p)
+		{
+			float unit = 6f / Screen.height;
+			return transform.position + new Vector3 ((p.x - Screen.width / 2f) * unit, (p.y - Screen.height / 2f) * unit, p.z);
+		}
+	}
 	public class AudioSource : Behaviour { }
 	public class SpriteRenderer : Component { public Color color = Color.white; }
 	public class Collision2D { public GameObject gameObject; }
@@ -107,6 +116,8 @@ namespace UnityEngine
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
+		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
+		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return a * -1; }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
@@ -114,6 +125,11 @@ namespace UnityEngine
 		{
 			double m = Math.Sqrt ((double)Dot (from, from) * Dot (to, to));
 			return m < 1e-15 ? 0 : (float)(Math.Acos (Math.Clamp (Dot (from, to) / m, -1, 1)) * 180 / Math.PI);
+		}
+		public static float SignedAngle (Vector3 from, Vector3 to, Vector3 axis)
+		{
+			float turn = Dot (axis, new Vector3 (from.y * to.z - from.z * to.y, from.z * to.x - from.x * to.z, from.x * to.y - from.y * to.x));
+			return turn < 0 ? -Angle (from, to) : Angle (from, to);
 		}
 	}
 
@@ -138,7 +154,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 800;
+		public static int width = 800, height = 600;
 	}
 
 	/// <summary>Pointer state, set by the host before each frame.</summary>

@@ -177,9 +177,16 @@ public class GameTests
 	public void LookTurnsToThePointer ()
 	{
 		Load (1);
-		Input.mousePosition = new Vector3 (0, 5, 0);
+		Transform eye = GameObject.Find ("eye").transform;
+		eye.position = new Vector3 (1, 1, 0);
+		// The camera shows 0.01 world units a pixel around the screen's middle (400, 300).
+		Input.mousePosition = new Vector3 (500, 500, 0);
 		Host.Frame ();
-		Assert.Equal (90f, GameObject.Find ("eye").transform.rotation.eulerAngles.z, 3);
+		Assert.Equal (90f, eye.rotation.eulerAngles.z, 3);
+		// Below the object the turn is clockwise, not the mirrored one above.
+		Input.mousePosition = new Vector3 (500, 200, 0);
+		Host.Frame ();
+		Assert.Equal (-90f, eye.rotation.eulerAngles.z, 3);
 	}
 
 	[Fact]
