@@ -116,9 +116,9 @@ public class FileXml
         XmlNode xn = xmldoc.SelectSingleNode("/yellow/max");
         max = int.Parse(xn.Attributes["maxPass"].Value);
         XmlNode xn_audio = xmldoc.SelectSingleNode("/yellow/audio");
-        int count = int.Parse(xn_audio.Attributes["canPlay"].Value);
+        int canPlayValue = int.Parse(xn_audio.Attributes["canPlay"].Value);
         // Any nonzero value reads as sound on.
-        if (count == 0)
+        if (canPlayValue == 0)
             canplay = false;
         else
             canplay = true;
